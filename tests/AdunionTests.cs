@@ -36,6 +36,15 @@ public class AdunionTests {
         return output.ToString().Trim();
     }
 
+    // Nothing shows until a tenth of a second before the delay ends, then the ad of that type.
+    private void AssertAdComesAfter(string type, float seconds) {
+        Assert.DoesNotContain("full-screen", Run(() => {
+            ads.ShowFullScreenAd(type);
+            Engine.Play(seconds - 0.1f);
+        }));
+        Assert.Contains("ad SDK: full-screen ad " + type, Run(() => Engine.Play(0.1f)));
+    }
+
     [Fact]
     public void StartSetsUpBothSdksAndTheCallbackObjects() {
         Assert.Contains("ad SDK: init android.app.Activity", start);
@@ -59,11 +68,7 @@ public class AdunionTests {
 
     [Fact]
     public void PauseAdComesFiveSecondsLater() {
-        Assert.DoesNotContain("full-screen", Run(() => {
-            ads.ShowFullScreenAd("11");
-            Engine.Play(4.9f);
-        }));
-        Assert.Contains("ad SDK: full-screen ad 11", Run(() => Engine.Play(0.1f)));
+        AssertAdComesAfter("11", 5);
     }
 
     [Fact]
@@ -82,11 +87,7 @@ public class AdunionTests {
 
     [Fact]
     public void FinishAdComesTwoSecondsLater() {
-        Assert.DoesNotContain("full-screen", Run(() => {
-            ads.ShowFullScreenAd("12");
-            Engine.Play(1.9f);
-        }));
-        Assert.Contains("ad SDK: full-screen ad 12", Run(() => Engine.Play(0.1f)));
+        AssertAdComesAfter("12", 2);
     }
 
     [Fact]
