@@ -214,7 +214,7 @@ public class Adunion4Unity  {
 	/// <returns>The fake server time.</returns>
     public long getFakeServerTime (){
         System.DateTime dt = new System.DateTime (1970, 1, 1);
-        return (DateTime.Now-dt).Ticks / 10000000;
+        return (DateTime.UtcNow-dt).Ticks / 10000000;
     }
     /// <summary>
     /// Gets the ad free.

@@ -160,7 +160,14 @@ public class AdunionTests {
     public void PricesServerTimeAndLog() {
         Assert.Equal("$2.99", ads.getPrice(9));
         Assert.Equal("", ads.getPrice(10));
-        Assert.InRange(ads.getFakeServerTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -14 * 3600, 14 * 3600);
+        Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+        TimeZoneInfo.ClearCachedData();
+        try {
+            Assert.InRange(ads.getFakeServerTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -1, 0);
+        } finally {
+            Environment.SetEnvironmentVariable("TZ", null);
+            TimeZoneInfo.ClearCachedData();
+        }
         Assert.Equal("hi" + Environment.NewLine + "kongzhi", Run(() => {
             ads.logInformation("hi");
             ads.logInformation(null);
