@@ -160,12 +160,13 @@ public class AdunionTests {
     public void PricesServerTimeAndLog() {
         Assert.Equal("$2.99", ads.getPrice(9));
         Assert.Equal("", ads.getPrice(10));
+        string zone = Environment.GetEnvironmentVariable("TZ");
         Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
         TimeZoneInfo.ClearCachedData();
         try {
             Assert.InRange(ads.getFakeServerTime() - DateTimeOffset.UtcNow.ToUnixTimeSeconds(), -1, 0);
         } finally {
-            Environment.SetEnvironmentVariable("TZ", null);
+            Environment.SetEnvironmentVariable("TZ", zone);
             TimeZoneInfo.ClearCachedData();
         }
         Assert.Equal("hi" + Environment.NewLine + "kongzhi", Run(() => {
