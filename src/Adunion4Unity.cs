@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 
 public class Adunion4Unity  {
-    private readonly string AdndroidAdPackageName = "com.sdkUnityAcceptable.UnityApiNovAcceptable";
+    private readonly string AndroidAdClassName = "com.sdkUnityAcceptable.UnityApiNovAcceptable";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly string AndroidPayClassName = "pay.unity.UnityPayNovAcceptable";
 
@@ -19,14 +19,14 @@ public class Adunion4Unity  {
     }
     private AndroidJavaClass mAndroidAdClass;//Android 广告请求类
     private AndroidJavaClass mAndroidPayClass;//Android 支付请求类
-    private AndroidJavaObject mAdnroidGameObj;//Android 小游戏广告
+    private AndroidJavaObject mMaskView;//Android 遮罩 logo 视图
     private AndroidJavaObject mActivity;//Unity activity
     private AndroidJavaObject mWindow;
 
     private bool isShowMask = false;
     private void Init () {
         if (mAndroidAdClass == null)
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         if(mAndroidPayClass == null)
             mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
         if (mActivity == null) {
@@ -136,19 +136,19 @@ public class Adunion4Unity  {
         }
     }
     private void ShowMask () {
-        if(mAdnroidGameObj == null){
-            mAdnroidGameObj = new AndroidJavaObject("com.lt.simpleimage.SimpleView", mActivity);
+        if(mMaskView == null){
+            mMaskView = new AndroidJavaObject("com.lt.simpleimage.SimpleView", mActivity);
         }
-        if(mAdnroidGameObj!=null){
-            mAdnroidGameObj.Call("Show",mWindow);
+        if(mMaskView!=null){
+            mMaskView.Call("Show",mWindow);
         }
     }
     private void HideMask () {
-        if (mAdnroidGameObj == null) {
-            mAdnroidGameObj = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
+        if (mMaskView == null) {
+            mMaskView = new AndroidJavaObject ("com.lt.simpleimage.SimpleView", mActivity);
         }
-        if (mAdnroidGameObj != null) {
-            mAdnroidGameObj.Call("Hide",mWindow);
+        if (mMaskView != null) {
+            mMaskView.Call("Hide",mWindow);
         }
     }
     public void CloseMaskLogo () {
