@@ -213,8 +213,7 @@ public class Adunion4Unity  {
 	/// </summary>
 	/// <returns>The fake server time.</returns>
     public long getFakeServerTime (){
-        System.DateTime dt = new System.DateTime (1970, 1, 1);
-        return (DateTime.UtcNow-dt).Ticks / 10000000;
+        return (DateTime.UtcNow-new DateTime (1970, 1, 1)).Ticks / TimeSpan.TicksPerSecond;
     }
     /// <summary>
     /// Gets the ad free.
