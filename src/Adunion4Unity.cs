@@ -127,7 +127,7 @@ public class Adunion4Unity  {
         }
     }
     /// <summary>
-    /// show mask viw
+    /// show mask view
     /// </summary>
     public void ShowMaskLogo () {
         if (isShowMask == false) {
@@ -253,11 +253,11 @@ public class Adunion4Unity  {
     /// Logs the information.
     /// </summary>
     /// <param name="s">S.</param>
-    public void logInformation(System.Object s){
+    public void logInformation(object s){
         if (s == null) {
-            UnityEngine.Debug.Log("kongzhi");
+            Debug.Log("kongzhi");
             return;
         }
-        UnityEngine.Debug.Log(s.ToString());
+        Debug.Log(s.ToString());
     }
 }
