@@ -1,4 +1,4 @@
-// Each job through Adunion4Unity.Instance and the callback objects, over the stand-ins in stubs/, read from what they print.
+// Each of the game's calls through Adunion4Unity.Instance and the callback objects, over the stand-ins in stubs/, read from what they print.
 using System;
 using System.IO;
 using pay.unity;
